@@ -1,0 +1,29 @@
+using UnityEngine;
+
+
+namespace BelviNia.EvviTec.Pay
+{
+    public class CCPay : PayBase
+    {
+        public CCPay()
+        {
+
+        }
+
+        public override void Init(params string[] key)
+        {
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            }
+
+            jo.Call("setCallBack", "TJSDK", "OnPayResult");
+
+        }
+
+        public override void OnExitGame()
+        {
+            jo.Call("onExitGame");
+        }
+    }
+}

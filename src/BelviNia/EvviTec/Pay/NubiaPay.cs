@@ -1,0 +1,24 @@
+using UnityEngine;
+
+
+namespace BelviNia.EvviTec.Pay
+{
+    public class NubiaPay : PayBase
+    {
+        public NubiaPay()
+        {
+
+        }
+
+        public override void Init(params string[] key)
+        {
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            }
+            jo.Call("setCallBack", "TJSDK", "OnPayResult");
+            jo.Call("init", key[0], key[1], key[2]);
+
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+
+namespace BelviNia.EvviTec.Pay
+{
+    public class OppoPay : PayBase
+    {
+        public OppoPay()
+        {
+
+        }
+
+        public override void Init(params string[] key)
+        {
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            }
+
+            jo.Call("setCallBack", "TJSDK", "OnPayResult");
+
+            UnityCallback callback = new UnityCallback(TJSDKBase.Instance.OnPayReciever);
+           jo.Call("setUnityCallBack", callback);
+        }
+
+
+        public override void Pay(string moneyAmount, string productName, string produceDesc, Action<bool> payCallBack)
+        {
+            mMoneyAmount = moneyAmount;
+            mProductName = productName;
+            mProduceDesc = produceDesc;
+
+            jo.Call("pay", (int)(float.Parse(moneyAmount) * 100), productName, produceDesc);
+
+            this.payCallBack = payCallBack;
+        }
+
+        public override void OnExitGame()
+        {
+            jo.Call("onExitGame");
+        }
+    }
+}

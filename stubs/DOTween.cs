@@ -29,7 +29,7 @@ namespace DG.Tweening
             if (complete)
             {
                 apply(1);
-                onComplete?.Invoke();
+                Complete();
             }
         }
 
@@ -46,7 +46,20 @@ namespace DG.Tweening
             if (t >= 1)
             {
                 alive = false;
+                Complete();
+            }
+        }
+
+        // As DOTween's safe mode, an error in a callback is logged and the other tweens go on.
+        void Complete()
+        {
+            try
+            {
                 onComplete?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
             }
         }
     }

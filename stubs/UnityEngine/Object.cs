@@ -96,7 +96,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly && !engine || !engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly && !engine || !engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
                     {
                         continue;
                     }

@@ -143,7 +143,7 @@ public class GamePanel : PanelLogic
         string ownedJson = PlayerPrefs.GetString("ownedMaterial");
         if (!string.IsNullOrEmpty(ownedJson))
         {
-            ownedMaterial = JsonUtility.FromJson<SerializationEx<int, int>>(ownedJson).ToDictionary();
+            ownedMaterial = JsonUtility.FromJson<Serialization<int, int>>(ownedJson).ToDictionary();
         }
         StuffTipInfo = FindChild<Text>(this.gameObject, "StuffTipInfo");
         Tips = FindChild(this.gameObject, "Tips");
@@ -392,7 +392,7 @@ public class GamePanel : PanelLogic
 
                 if(!Global.HasRemoveAd && TJSDKBase.Instance.GetAdLocState() == BelviNia.EvviTec.Ads.AdLocation.AdLocState.Open)
                 {
-                    MessageTip.Instance.ToastText("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
+                    TagText.Create().Set("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
                 }
             }
             CheckStuffs_HasExce = false;
@@ -483,7 +483,7 @@ public class GamePanel : PanelLogic
 
                     if (TJSDKBase.Instance.GetAdLocState() == BelviNia.EvviTec.Ads.AdLocation.AdLocState.Open)
                     {
-                        MessageTip.Instance.ToastText("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
+                        TagText.Create().Set("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
                     }
                 }
 
@@ -496,7 +496,7 @@ public class GamePanel : PanelLogic
 
                     if (TJSDKBase.Instance.GetAdLocState() == BelviNia.EvviTec.Ads.AdLocation.AdLocState.Open)
                     {
-                        MessageTip.Instance.ToastText("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
+                        TagText.Create().Set("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
                     }
                 }
 
@@ -510,7 +510,7 @@ public class GamePanel : PanelLogic
 
                     if (!Global.HasRemoveAd && TJSDKBase.Instance.GetAdLocState() == BelviNia.EvviTec.Ads.AdLocation.AdLocState.Open)
                     {
-                        MessageTip.Instance.ToastText("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
+                        TagText.Create().Set("恭喜玩家解锁新的道具，任意消费可享受vip特权，体验无广告纯净版。");
                     }
                 }
 

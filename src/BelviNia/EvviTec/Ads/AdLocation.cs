@@ -1,0 +1,11 @@
+namespace BelviNia.EvviTec.Ads
+{
+    public static class AdLocation
+    {
+        public enum AdLocState
+        {
+            Open,
+            Close
+        }
+    }
+}

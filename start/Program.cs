@@ -12,7 +12,7 @@ public static class Program
     {
         Scene.Build();
         EngineHost.Wait(0.5f);
-        Console.WriteLine("Ready: click <button>, tap, wait <seconds>, score <n>, show <object>");
+        Console.WriteLine("Ready: click <button>, tap, wait <seconds>, score <n>, fill, show <object>");
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -35,6 +35,15 @@ public static class Program
                     break;
                 case "score":
                     Global.Score = int.Parse(arg);
+                    EngineHost.Wait(0.5f);
+                    break;
+                case "fill":
+                    // As the board play would leave it: every cell taken, then the check it runs.
+                    for (int i = 0; i < Grid.Size * Grid.Size; i++)
+                    {
+                        Grid.cells[i / Grid.Size, i % Grid.Size] = 1;
+                    }
+                    Plan.CheckOver();
                     EngineHost.Wait(0.5f);
                     break;
                 case "show":
@@ -67,6 +76,10 @@ public static class Program
         if (slider != null)
         {
             Console.WriteLine("  value: " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        }
+        foreach (ParticleSystem p in go.GetComponentsInChildren<ParticleSystem>(false))
+        {
+            Console.WriteLine("  " + p.name + (p.isPlaying ? ": playing" : ": stopped"));
         }
     }
 }

@@ -279,16 +279,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
     }
 
     public class Behaviour : Component
@@ -307,11 +297,6 @@ namespace UnityEngine
             EngineHost.coroutines.Add(c);
             c.Step(0);
             return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine.done = true;
         }
     }
 
@@ -393,11 +378,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public Transform Find(string name)
-        {
-            return children.FirstOrDefault(c => c.name == name);
         }
 
         public void SetParent(Transform p)

@@ -57,7 +57,7 @@ namespace UnityEngine
 
         void Record(string method, object[] args)
         {
-            string call = method + "(" + string.Join(", ", args.Select(a => a ?? "null")) + ")";
+            string call = method + "(" + string.Join(", ", args.Select(a => a is string s ? "\"" + s + "\"" : a ?? "null")) + ")";
             Calls.Add(call);
             Debug.Log("[java] " + className + "." + call);
         }

@@ -176,8 +176,8 @@ public class GameTests : SceneTest
         Assert.True(Find("MainPanel") != null);
         EngineHost.Wait(1.2f);
         Assert.True(GamePanel.instance == null);
-        Assert.Equal(new[] { "onEvent(back, )", "onEvent(back, )", "onEvent(back_over, )", "onEvent(back, )", "onEvent(back_save, )" },
-            AndroidJavaObject.Calls.Where(c => c.StartsWith("onEvent(back")));
+        Assert.Equal(new[] { "back", "back", "back_over", "back", "back_save" }.Select(e => $"""onEvent("{e}", "")"""),
+            AndroidJavaObject.Calls.Where(c => c.StartsWith("onEvent(\"back")));
     }
 
     [Fact]
@@ -187,7 +187,7 @@ public class GameTests : SceneTest
         StartPlaying();
         EngineHost.Click("back");
         Assert.False(Shown("Dialog"));
-        Assert.Contains("onEvent(back_save, )", AndroidJavaObject.Calls);
+        Assert.Contains("""onEvent("back_save", "")""", AndroidJavaObject.Calls);
         EngineHost.Wait(1.2f);
         Assert.True(GamePanel.instance == null);
         Assert.Equal(0, PlayerPrefs.GetInt("newGame"));
@@ -200,7 +200,7 @@ public class GameTests : SceneTest
         EngineHost.Click("RomoteAdButton");
         Assert.True(Shown("RemoteAdDialog"));
         EngineHost.Click("RemoveAdYesBtn");
-        Assert.Equal("pay(2, 去广告, 从此游戏没有广告)", AndroidJavaObject.Calls.Last());
+        Assert.Equal("""pay("2", "去广告", "从此游戏没有广告")""", AndroidJavaObject.Calls.Last());
         EngineHost.RunFrame(0.05f);
         Assert.False(Shown("RemoteAdDialog"));
         Assert.False(Global.HasRemoveAd);
@@ -319,7 +319,7 @@ public class GameTests : SceneTest
         Assert.Equal(0, RubbishBin.BinCount);
         AndroidJavaObject.AnswerNextPayPaid("order-2");
         EngineHost.Click("GetBin");
-        Assert.Equal("pay(1, 1元恢复10个垃圾桶, 1元恢复10个垃圾桶)", AndroidJavaObject.Calls.Last());
+        Assert.Equal("""pay("1", "1元恢复10个垃圾桶", "1元恢复10个垃圾桶")""", AndroidJavaObject.Calls.Last());
         EngineHost.RunFrame(0.05f);
         Assert.Equal(10, RubbishBin.BinCount);
         Assert.True(Global.HasRemoveAd && Player.instance.NoAD);
@@ -340,11 +340,11 @@ public class GameTests : SceneTest
         EngineHost.RunFrame(0.05f);
         Assert.Equal("1元恢复10个", Find("Number").GetComponent<Text>().text);
         EngineHost.Click("GetBin");
-        Assert.StartsWith("pay(1,", AndroidJavaObject.Calls.Last());
+        Assert.StartsWith("pay(\"1\",", AndroidJavaObject.Calls.Last());
         TJSDKBase.Instance.SDKConfig["AdLocation"]["State"] = "Open";
         Global.HasRemoveAd = true;
         EngineHost.Click("GetBin");
-        Assert.StartsWith("pay(1,", AndroidJavaObject.Calls.Last());
+        Assert.StartsWith("pay(\"1\",", AndroidJavaObject.Calls.Last());
     }
 
     [Fact]

@@ -68,7 +68,7 @@ namespace DG.Tweening
     {
         internal Action<object> setStart;
 
-        public Tweener ChangeStartValue(object newStartValue, float newDuration = -1)
+        public Tweener ChangeStartValue(object newStartValue)
         {
             setStart(newStartValue);
             return this;

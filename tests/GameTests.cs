@@ -287,7 +287,9 @@ public class GameTests : SceneTest
         StartPlaying();
         Plan plan = Plan.Plans[0];
         int blocks = plan.node.GetLength(0);
+        plan.blocks[0].blockType = -1;
         EngineHost.Click("GetBin");
+        Assert.NotEqual(-1, plan.blocks[0].blockType);
         Assert.Equal(2, RubbishBin.BinCount);
         Assert.Equal(blocks, Find("UICanvas").GetComponentsInChildren<Effect>(false).Length);
         Assert.Equal("bomb", Find("SoundManager").GetComponent<SoundManager>().AS.clip.name);

@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<Action> posted = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        internal static int frame;
 
         // The folder behind Application.persistentDataPath and PlayerPrefs.
         public static string DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp");
@@ -56,7 +57,8 @@ namespace UnityEngine
             {
                 Send(b, "Update");
             }
-            foreach (Coroutine c in coroutines.ToList())
+            // A routine started in this frame has run to its first yield already.
+            foreach (Coroutine c in coroutines.Where(c => c.startFrame < frame).ToList())
             {
                 c.Step(Time.deltaTime);
             }
@@ -68,6 +70,7 @@ namespace UnityEngine
                 DestroyNow(o);
             }
             pendingDestroy.Clear();
+            frame++;
         }
 
         // Runs frames of 1/20 s for the given time.

@@ -306,6 +306,7 @@ namespace UnityEngine
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         float wait;
         internal bool done;
+        internal readonly int startFrame = EngineHost.frame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {

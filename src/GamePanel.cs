@@ -589,10 +589,10 @@ public class GamePanel : PanelLogic
         {
             currentScoreInfo = new GameScoreInfo();
             // Fallback band for scores above every template row: each band spans 900 points
-            // starting at 3101. Example: score 4500 gives Min 3101 + (1400/900)*900 = 4001 and Max
+            // starting at 3101. Example: score 4500 gives Min 3101 + (1399/900)*900 = 4001 and Max
             // 4900. Scores below 3100 do not reach this branch only if the template table covers
             // them.
-            currentScoreInfo.Min = 3101 + ((Global.Score - 3100) / 900) * 900;
+            currentScoreInfo.Min = 3101 + ((Global.Score - 3101) / 900) * 900;
             currentScoreInfo.Max = currentScoreInfo.Min + 899;
             // Reward thresholds sit at 300, 600 and 900 points into the band. For Min 4001 the
             // points are "4300;4600;4900", so the last threshold equals Max.

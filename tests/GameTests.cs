@@ -107,6 +107,9 @@ public class GameTests : SceneTest
         EngineHost.Wait(1.5f);
         Assert.Equal(new[] { "4300", "4600", "4900" }, Slots("stuffScore"));
         Assert.Equal(Vector3.one.x, Find("Reward3").transform.localScale.x);
+        Global.Score = 4000;
+        EngineHost.Wait(1.5f);
+        Assert.Equal(new[] { "3400", "3700", "4000" }, Slots("stuffScore"));
         Global.Score = 100;
         EngineHost.Wait(1.5f);
         Assert.Equal(new[] { "50", "100", "150" }, Slots("stuffScore"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -114,9 +115,30 @@ public class SdkTests : SceneTest
         Assert.Equal(exit == null, EngineHost.QuitRequested);
     }
 
+    [Fact]
+    public void AmountsConvertExactlyOnAnyDeviceLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            foreach (PayBase channel in new PayBase[] { new AnzhiPay(), new YYBPay(), new ZhuoyiPay(), new VivoPay() })
+            {
+                channel.Init(Keys);
+                channel.Pay("4.99", "p", "d", r => { });
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(new[] { """pay(499, "p", "d")""", """pay("49", "p", "d")""", """pay("499", "p", "d")""", """pay("4.99", "p", "d")""" }, Calls.Where(c => c.StartsWith("pay(")));
+    }
+
     [Theory]
     [InlineData("1元恢复10个垃圾桶", 0)]
     [InlineData("1元首充礼包", 3000)]
+    [InlineData("1元首充礼包", 3000, true)]
     [InlineData("5000金币", 5000)]
     [InlineData("12000金币", 12000)]
     [InlineData("20000金币", 20000)]
@@ -124,8 +146,12 @@ public class SdkTests : SceneTest
     [InlineData("特惠礼包", 7000)]
     [InlineData("钻石礼包", 12000)]
     [InlineData("月卡", 10000)]
-    public void HuaweiRestoresEachProductItNames(string product, int coins)
+    public void HuaweiRestoresEachProductItNames(string product, int coins, bool ownsNecklace = false)
     {
+        if (ownsNecklace)
+        {
+            Player.instance.GetCloth(13202);
+        }
         AndroidJavaObject.Send("restore|" + product + "|9");
         EngineHost.RunFrame(0.05f);
         Assert.True(Global.HasRemoveAd);

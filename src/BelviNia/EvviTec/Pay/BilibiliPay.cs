@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -33,7 +34,7 @@ namespace BelviNia.EvviTec.Pay
             mProductName = productName;
             mProduceDesc = produceDesc;
 
-            jo.Call("pay", (int)(float.Parse(moneyAmount) * 100), productName, produceDesc);
+            jo.Call("pay", (int)(decimal.Parse(moneyAmount, CultureInfo.InvariantCulture) * 100), productName, produceDesc);
 
             this.payCallBack = payCallBack;
         }

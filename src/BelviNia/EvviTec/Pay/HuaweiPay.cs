@@ -80,13 +80,14 @@ namespace BelviNia.EvviTec.Pay
                     TJLog("恢复购买：" + pinfo[1]);
                     Global.HasRemoveAd = true;
                     jo.Call("removeCacheRequestId", pinfo[2]);
-                    Player.instance.AddCoin(3000);
-                    Debug.Log("加过金币了");
                     PlayerPrefs.SetInt("FirstPack", 1);
                     GameObject.Find("FirstPack").SetActive(false);
                     if (!Player.instance.allClothes.Contains(13202))
                     {
                         Debug.Log("没有珍珠项链");
+                        // With the necklace owned, the award panel grants the coins instead
+                        Player.instance.AddCoin(3000);
+                        Debug.Log("加过金币了");
                         ClothInfo clothInfo = TemplateManager.GetTemplateData<ClothInfoData>().GetTemplate(13202);
                         UIManager.CreatePanel<AwardPanel>(true, clothInfo);
                         Player.instance.GetCloth(clothInfo);

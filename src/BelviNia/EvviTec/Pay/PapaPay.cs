@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -31,7 +32,7 @@ namespace BelviNia.EvviTec.Pay
             mProductName = productName;
             mProduceDesc = produceDesc;
 
-            jo.Call("pay", float.Parse(moneyAmount).ToString("0.00"), productName, produceDesc);
+            jo.Call("pay", float.Parse(moneyAmount, CultureInfo.InvariantCulture).ToString("0.00", CultureInfo.InvariantCulture), productName, produceDesc);
 
             this.payCallBack = payCallBack;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace BelviNia.EvviTec.Pay
@@ -31,7 +32,7 @@ namespace BelviNia.EvviTec.Pay
 
         public override void Pay(string moneyAmount, string productName, string produceDesc, Action<bool> payCallBack)
         {
-            mMoneyAmount = float.Parse(moneyAmount).ToString("0.00");
+            mMoneyAmount = float.Parse(moneyAmount, CultureInfo.InvariantCulture).ToString("0.00", CultureInfo.InvariantCulture);
             mProductName = productName;
             mProduceDesc = produceDesc;
 

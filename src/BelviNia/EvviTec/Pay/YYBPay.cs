@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -41,7 +42,7 @@ namespace BelviNia.EvviTec.Pay
             mProductName = productName;
             mProduceDesc = produceDesc;
 
-            jo.Call("pay", ((int)(float.Parse(moneyAmount) * 10)).ToString(), productName, produceDesc);
+            jo.Call("pay", ((int)(decimal.Parse(moneyAmount, CultureInfo.InvariantCulture) * 10)).ToString(), productName, produceDesc);
 
             this.payCallBack = payCallBack;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -27,7 +28,7 @@ namespace BelviNia.EvviTec.Pay
             mProductName = productName;
             mProduceDesc = produceDesc;
 
-            jo.Call("pay",((int)( float.Parse(moneyAmount) * 100)).ToString(), productName, produceDesc);
+            jo.Call("pay",((int)( decimal.Parse(moneyAmount, CultureInfo.InvariantCulture) * 100)).ToString(), productName, produceDesc);
 
             this.payCallBack = payCallBack;
         }

@@ -5,6 +5,8 @@ public class ShareForm : MonoBehaviour
 {
 
     public Text beatNum;
+    // The last capture, released when the next one replaces it
+    private Sprite shot;
 
     /// <summary>
     /// The sprite rect must match the 640x1136 capture made in CaptureCamera.
@@ -13,6 +15,12 @@ public class ShareForm : MonoBehaviour
     {
         beatNum.text = "击败了全国" + ShareTextureControl.GetRankRate() + "%的人";
         Texture2D tex = ShareTextureControl.CreateTexture();
-        shareSprite.sprite = Sprite.Create(tex, new Rect(0, 0, 640, 1136), Vector2.zero);
+        if (shot != null)
+        {
+            Destroy(shot.texture);
+            Destroy(shot);
+        }
+        shot = Sprite.Create(tex, new Rect(0, 0, 640, 1136), Vector2.zero);
+        shareSprite.sprite = shot;
     }
 }

@@ -176,7 +176,12 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 return;
             }
-            var go = (GameObject)o;
+            if (!(o is GameObject go))
+            {
+                // An asset, such as a texture or a sprite
+                o.destroyed = true;
+                return;
+            }
             go.transform.parentTransform?.children.Remove(go.transform);
             go.transform.parentTransform = null;
             foreach (GameObject g in go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList())

@@ -640,13 +640,13 @@ public class GamePanel : PanelLogic
             });
             // The template key is the sprite's name, taken as the part of ToString before the
             // first space.
-            StuffInfo stuffInfo = TemplateManager.GetTemplateData<StuffInfoData>().GetTemplate((stuffSp[i]).ToString().Split(' ')[0]);
+            StuffInfo stuffInfo = TemplateManager.GetTemplateData<StuffInfoData>().GetTemplate(stuffSp[i].ToString().Split(' ')[0]);
             if (stuffSp[i] != null)
             {
                 img.sprite = Resources.Load<Sprite>("Image/Stuff/" + stuffInfo.IconPath.Split('.')[0]);
             }
             // Material IDs are the material index plus 100, and ownedMaterial uses the same keys.
-            int ID = (int)indexes[i] + 100;
+            int ID = indexes[i] + 100;
             TargetStuff ts = new TargetStuff(ID, GetRandomCount(currentScoreInfo), img.transform.parent.gameObject);
             // Maps a threshold to an x offset along a 250-unit-wide bar relative to the band. For
             // Min 4001, range 899 and threshold 4300, x is 250*299/899, about 83.
@@ -839,11 +839,11 @@ public class GamePanel : PanelLogic
     }
     public void ShowTips(string id, int num, int index)
     {
-        ClothInfo codeInfo = TemplateManager.GetTemplateData<ClothInfoData>().GetTemplate(StuffHelper.clothID);
+        ClothInfo clothInfo = TemplateManager.GetTemplateData<ClothInfoData>().GetTemplate(StuffHelper.clothID);
         UGUISprite img = FindChild<UGUISprite>(Tip, "Image");
-        BindAtlasSpriteFitSize(img, AtlasManager.instance.GetAtlas((Gender)codeInfo.Gender, (ClothType)codeInfo.Type), codeInfo.IconPath);
+        BindAtlasSpriteFitSize(img, AtlasManager.instance.GetAtlas((Gender)clothInfo.Gender, (ClothType)clothInfo.Type), clothInfo.IconPath);
 
-        FindChild<Text>(Tip, "Text (1)").text = codeInfo.Name;
+        FindChild<Text>(Tip, "Text (1)").text = clothInfo.Name;
         if (num > 0)
         {
             tipText.text = "还差" + num.ToString() + "个" + TemplateManager.GetTemplateData<StuffInfoData>().GetTemplate(id).Name + "哦！";

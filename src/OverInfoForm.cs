@@ -40,15 +40,15 @@ public class OverInfoForm : Form
         // base.Close runs only after this 1.2-second fade to clear ends.
         image.DOColor(Color.clear, 1.2f).ChangeStartValue(Color.white).OnComplete(() =>
         {
-            gl();
+            FinishClose();
         });
         // Plans refresh immediately, before the fade-out finishes.
-        foreach(var a in Plan.Plans)
+        foreach(var plan in Plan.Plans)
         {
-            a.Reflash();
+            plan.Reflash();
         }
     }
-    private void gl()
+    private void FinishClose()
     {
         base.Close();
     }
@@ -61,7 +61,7 @@ public class OverInfoForm : Form
         // Awake sets instance on instantiation, so Create does nothing while instance is non-null.
         if (instance == null)
         {
-            var i = Instantiate(PREFAB);
+            Instantiate(PREFAB);
         }
     }
 }

@@ -24,7 +24,7 @@ public class ShareTextureControl : MonoBehaviour
         ShareTextureGrid.W = ShareTextureGridPrefab.GetComponent<RectTransform>().sizeDelta.x * ShareTextureGridPrefab.transform.lossyScale.x * 1.1f;
         ShareTextureGrid.H = ShareTextureGridPrefab.GetComponent<RectTransform>().sizeDelta.y * ShareTextureGridPrefab.transform.lossyScale.y * 0.85f;
 
-        ShareTextureGrid.Reset(7);
+        ShareTextureGrid.Reset(Grid.Size);
     }
 
     /// <summary>
@@ -115,8 +115,7 @@ public class ShareTextureControl : MonoBehaviour
                 break;
         }
 
-        Texture2D texture = instance.CaptureCamera();
-        return texture;
+        return instance.CaptureCamera();
     }
 
     Texture2D CaptureCamera()

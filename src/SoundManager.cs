@@ -142,7 +142,7 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// Starts at none, so asking for none before any music has played does nothing.
     /// </summary>
-    static BGType lastbt = new BGType();
+    static BGType lastbt = BGType.none;
     public static void ChangeBGSound(BGType bt)
     {
         if(lastbt == bt)

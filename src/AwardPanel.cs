@@ -28,8 +28,13 @@ public class AwardPanel : PanelLogic
             return;
         }
 
+        // The open game panel saves its own copy when a reward is reached, so awards go into it
+        Dictionary<int, int> owned = GamePanel.instance != null ? GamePanel.instance.ownedMaterial : new Dictionary<int, int>();
         string json = PlayerPrefs.GetString("ownedMaterial");
-        Dictionary<int, int> owned = string.IsNullOrEmpty(json) ? new Dictionary<int, int>() : JsonUtility.FromJson<Serialization<int, int>>(json).ToDictionary();
+        if (GamePanel.instance == null && !string.IsNullOrEmpty(json))
+        {
+            owned = JsonUtility.FromJson<Serialization<int, int>>(json).ToDictionary();
+        }
         List<string> lines = new List<string>();
         foreach (object award in showParams)
         {

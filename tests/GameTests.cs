@@ -61,12 +61,14 @@ public class GameTests : SceneTest
     {
         StartPlaying();
         int id = GamePanel.instance.indexes[0] + 100;
+        AndroidJavaObject.Send("restore|超值礼包|9");
         Global.Score = 60;
         EngineHost.Wait(0.5f);
         Assert.Equal(0.4f, Find("ScoreSlider").GetComponent<Slider>().value, 3);
         Assert.True(Geted(1));
         Assert.False(Geted(2));
-        Assert.Equal(int.Parse(SlotText(1, "Text").text), SavedMaterials()[id]);
+        Assert.Equal(int.Parse(SlotText(1, "Text").text) + (id == 100 ? 0 : 10), SavedMaterials()[id]);
+        Assert.Equal(10, SavedMaterials()[id == 101 ? 102 : 101]);
         Assert.Same(Find("stuff1").GetComponent<Image>().sprite, StuffTip.instance.Stuff1.sprite);
         Assert.Equal(Unlocked, TagText.instance.Info.text);
     }
